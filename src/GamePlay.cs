@@ -62,6 +62,7 @@ public class GamePlay : MonoBehaviour
     {
         // level is indexed by the level number itself, not minus one as carPositions is.
         Leveltime = level[CurrentLevelPlaying].Time;
+        level[CurrentLevelPlaying].levelData.SetActive(true);
         TimeText.text = ((int)Leveltime).ToString();
         balanceText.text = SingltonClass.Instance.data.balance.ToString();
     }
