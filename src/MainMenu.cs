@@ -37,7 +37,7 @@ public class MainMenu : MonoBehaviour
 		}
 
 		// Keeps the screen from dimming while playing.
-		Screen.sleepTimeout = (int)SleepTimeout.NeverSleep;
+		Screen.sleepTimeout = SleepTimeout.NeverSleep;
 	}
 
 	// Update is called once per frame
