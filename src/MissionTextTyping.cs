@@ -20,11 +20,11 @@ public class MissionTextTyping : MonoBehaviour
 
         yield return new WaitForSeconds(0);
         // story is 1-based by level, so level 1 shows story[0].
-        string ok = story[LevelSelection.instance.CurrentLevel - 1];
+        string missionText = story[LevelSelection.instance.CurrentLevel - 1];
         
-        foreach (char c in ok)
+        foreach (char c in missionText)
         {
-            txt.text += string.Empty + c;
+            txt.text += c;
             yield return null;
             // About 0.08 s plus a frame per character, so 50 characters take roughly 4 s before
             // the 3 s wait.
